@@ -1,0 +1,114 @@
+using System.Collections;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Holds the base URL in a builder; GET parameters are appended to that builder in place.
+/// </summary>
+public abstract class BaseRequest
+{
+    protected RequestType requestType;
+    /// <summary>
+    /// url+param
+    /// </summary>
+    protected StringBuilder urlBuilder;
+    /// <summary>
+    /// 清除参数
+    /// </summary>
+    public abstract void Dispose();
+
+    public BaseRequest(string url)
+    {
+        if (string.IsNullOrEmpty(url))
+        {
+            Debuger.LogError(url + " is null");
+        }
+        urlBuilder = new StringBuilder(url);
+    }
+    /// <summary>
+    /// 请求方法
+    /// </summary>
+    /// <param name="params">请求参数</param>
+    /// <param name="onProgress">请求过程</param>
+    /// <param name="onSuccess">请求完成</param>
+    /// <returns></returns>
+    public virtual IEnumerator RequestByGet(WWWParams _params, OnProgress onProgress = null, OnSuccess onSuccess = null)
+    {
+        string url = MergeUrl(_params);
+        // Progress is reported once, before the yield, so the reported value is normally 0.
+        using (WWW www = new WWW(url))
+        {
+            if (onProgress != null)
+            {
+                onProgress(www.progress);
+            }
+            yield return www;
+            // onSuccess fires only when there is no error; failures are silent to the caller.
+            if (www.error == null && www.isDone)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess(www);
+                }
+            }
+        }
+        // Disposes the caller's params after the request; they cannot be reused.
+        _params.Dispose();
+    }
+
+    public virtual IEnumerator RequestByPost(WWWForm form, OnProgress onProgress = null, OnSuccess onSuccess = null)
+    {
+        string url = urlBuilder.ToString();
+        using (WWW www = new WWW(url, form))
+        {
+            if (onProgress != null)
+            {
+                onProgress(www.progress);
+            }
+            yield return www;
+            if (www.error == null && www.isDone)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess(www);
+                }
+            }
+        }
+        // Dispose is called after every post, whether it succeeded or not.
+        Dispose();
+    }
+    /// <summary>
+    /// 将参数融合进URL
+    /// </summary>
+    /// <param name="_params"></param>
+    /// <returns></returns>
+    private string MergeUrl(WWWParams _params)
+    {
+        if (_params == null)
+        {
+            Debuger.Log("接口没有参数");
+            // Returning null makes RequestByGet construct a WWW with a null URL.
+            return null;
+        }
+        if (urlBuilder == null)
+        {
+            Debuger.Log("urlBuilder is null");
+            return null;
+        }
+        // Pairs are joined with "&" and no "?" is added, e.g. a=1 and b=2 append "a=1&b=2" to the
+        // base URL. They are appended to urlBuilder itself, so repeated calls keep accumulating.
+        bool isFist = true;
+        var m_params = _params.GetParams();
+        foreach (var item in m_params)
+        {
+            if (!isFist)
+            {
+                urlBuilder.Append("&");
+            }
+            urlBuilder.AppendFormat("{0}={1}", item.Key, item.Value);
+            isFist = false;
+        }
+
+        return urlBuilder.ToString();
+    }
+}
