@@ -2,12 +2,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-public enum MoudleType
-{
-    None,
-    PhotoModle,
-}
-
 /// <summary>
 /// Builds one BaseMoudle per type listed in the config JSON and keeps it keyed by MoudleType.
 /// </summary>

@@ -1,26 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-public enum RequestType
-{
-    /// <summary>
-    /// 默认为0是否有违背原则
-    /// </summary>
-    None,
-    /// <summary>
-    /// 获取验证码
-    /// </summary>
-    VerificationCodeRequest,
-    /// <summary>
-    /// 用户请求
-    /// </summary>
-    UserRequest,
-    /// <summary>
-    /// 视频请求
-    /// </summary>
-    VideoRequest,
-}
-
 /// <summary>
 /// Maps each RequestType in the config JSON to a request object built with that entry's url.
 /// </summary>

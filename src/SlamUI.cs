@@ -1,4 +1,3 @@
-using Hayate;
 using System.Collections;
 using System.IO;
 using cn.sharerec;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using EasyAR;
-using Hayate;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

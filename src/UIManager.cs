@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-public enum UIType
-{
-    None,
-    LoginUI,
-    StartUI,
-    SlamUI,
-}
 /// <summary>
 /// 状态机
 /// </summary>
