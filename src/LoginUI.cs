@@ -240,8 +240,7 @@ public class LoginUI : BaseUI
 
     private bool CheckPhoneIsAble(string input)
     {
-        // Input under 11 characters fails before any pattern runs. The second pattern has no end
-        // anchor, so longer input can still match it.
+        // Input under 11 characters fails before any pattern runs.
         if (input.Length < 11)
         {
             return false;
@@ -249,7 +248,7 @@ public class LoginUI : BaseUI
 
         string phoneRegex = @"^1[3578][01379]\d{8}$";
         Regex regex = new Regex(phoneRegex);
-        string cmccRegex = @"^1[34578][01256]\d{8}";
+        string cmccRegex = @"^1[34578][01256]\d{8}$";
         Regex cmccReg = new Regex(cmccRegex);
         string cuccRegex = @"^(1[012345678]\d{8}|1[345678][012356789]\d{8})$";
         Regex cuccReg = new Regex(cuccRegex);
