@@ -48,10 +48,11 @@ public class FireflyTarget : ImageTargetBehaviour
             isFirefly = false;
         }
 
-        // A places the effect at the camera again but does not restart the paused particles.
+        // A places the effect at the camera again and plays the particles.
         if (firefly != null && Input.GetKeyDown(KeyCode.A))
         {
             firefly.transform.position = Camera.main.transform.position;
+            fireflyParticle.Play();
             isFirefly = true;
         }
     }
