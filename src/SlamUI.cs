@@ -272,10 +272,9 @@ public class SlamUI : BaseUI
         GameObject.Destroy(rt);
 
         System.DateTime timeNow = System.DateTime.Now;
-        // Parts are not zero-padded, so different times can give the same name (1 then 12 and 11
-        // then 2 both read 112). Two captures in one second write to one file.
-        string fn = timeNow.Year.ToString() + timeNow.Month.ToString() + timeNow.Day.ToString() +
-            timeNow.Hour.ToString() + timeNow.Minute.ToString() + timeNow.Second.ToString();
+        // Parts are zero-padded, so each second has its own name. Two captures in one second write
+        // to one file.
+        string fn = timeNow.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
         byte[] bytes = screenShot.EncodeToPNG();
         fn = Application.persistentDataPath + "/" + fn + ".png";
         File.WriteAllBytes(fn, bytes);

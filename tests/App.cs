@@ -44,6 +44,14 @@ public static class App
 
     public static string Run(string data, params string[] commands)
     {
+        return RunInZone(null, data, commands);
+    }
+
+    /// <summary>
+    /// A run whose local time is that of the time zone, e.g. Etc/GMT+5.
+    /// </summary>
+    public static string RunInZone(string timeZone, string data, params string[] commands)
+    {
         _ = server.Value;
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
         {
@@ -55,6 +63,10 @@ public static class App
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
         start.ArgumentList.Add("--data");
         start.ArgumentList.Add(data);
+        if (timeZone != null)
+        {
+            start.Environment["TZ"] = timeZone;
+        }
         using (Process process = Process.Start(start))
         {
             process.StandardInput.Write(string.Join("\n", commands) + "\n");

@@ -52,7 +52,7 @@ namespace UnityEngine.Video
 
         public void Prepare()
         {
-            isPrepared = source == VideoSource.VideoClip ? clip != null : !string.IsNullOrEmpty(url);
+            isPrepared = clip != null || !string.IsNullOrEmpty(url);
         }
 
         public void Play()
