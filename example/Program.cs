@@ -43,7 +43,8 @@ public static class Program
 
         while (!quit)
         {
-            if (commands.TryTake(out string command))
+            // Typed input runs in real time; piped input lets time pass only on wait, key and mouse.
+            if (commands.TryTake(out string command, Console.IsInputRedirected ? -1 : 0))
             {
                 Run(command.Trim());
             }

@@ -15,6 +15,10 @@ public class demo1 : MonoBehaviour
 
     void Start()
     {
+        takepicture_but.GetComponent<Button>().onClick.AddListener(() => get_pic_void(takepicture_but));
+        help.GetComponent<Button>().onClick.AddListener(() => help_void(help));
+        return_but.GetComponent<Button>().onClick.AddListener(() => return_void(return_but));
+        tipClose.onClick.AddListener(OnTipClockClick);
     }
 
     private void help_void(GameObject go)
