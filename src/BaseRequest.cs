@@ -96,19 +96,20 @@ public abstract class BaseRequest
             return null;
         }
         // Pairs are joined with "&" and no "?" is added, e.g. a=1 and b=2 append "a=1&b=2" to the
-        // base URL. They are appended to urlBuilder itself, so repeated calls keep accumulating.
+        // base URL. They are appended to a copy of it, so each call starts from the base URL.
+        StringBuilder url = new StringBuilder(urlBuilder.ToString());
         bool isFist = true;
         var m_params = _params.GetParams();
         foreach (var item in m_params)
         {
             if (!isFist)
             {
-                urlBuilder.Append("&");
+                url.Append("&");
             }
-            urlBuilder.AppendFormat("{0}={1}", item.Key, item.Value);
+            url.AppendFormat("{0}={1}", item.Key, item.Value);
             isFist = false;
         }
 
-        return urlBuilder.ToString();
+        return url.ToString();
     }
 }

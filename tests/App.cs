@@ -50,9 +50,14 @@ public static class App
     /// <summary>
     /// A run whose local time is that of the time zone, e.g. Etc/GMT+5.
     /// </summary>
-    public static string RunInZone(string timeZone, string data, params string[] commands)
+    public static void StartServer()
     {
         _ = server.Value;
+    }
+
+    public static string RunInZone(string timeZone, string data, params string[] commands)
+    {
+        StartServer();
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
         {
             RedirectStandardInput = true,
