@@ -10,7 +10,6 @@ namespace EasyAR
 {
     public enum StorageType
     {
-        App,
         Assets,
         Absolute,
     }

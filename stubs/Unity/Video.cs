@@ -11,7 +11,6 @@ namespace UnityEngine.Video
     public enum VideoSource
     {
         VideoClip,
-        Url,
     }
 
     public enum VideoAudioOutputMode
