@@ -11,7 +11,12 @@ using System.Text;
 public static class App
 {
     private static readonly Lazy<object> server = new Lazy<object>(() => LoginServer.Start());
-    private static readonly Lazy<string> signedIn = new Lazy<string>(() => SignIn("13800000000"));
+    private static readonly Lazy<string> signedIn = new Lazy<string>(() =>
+    {
+        string data = NewData();
+        SignIn(data, "13800000000");
+        return data;
+    });
 
     public static string NewData()
     {
@@ -32,14 +37,13 @@ public static class App
     }
 
     /// <summary>
-    /// Asks for a code, then signs in with the code the server sent; returns the data folder.
+    /// Asks for a code, then signs in with the code the server sent and runs the commands after;
+    /// returns what the sign-in run printed.
     /// </summary>
-    public static string SignIn(string mobile)
+    public static string SignIn(string data, string mobile, params string[] after)
     {
-        string data = NewData();
         Run(data, "wait 2.1", "type Account " + mobile, "click verificationCode_btn", "wait 0.5");
-        Run(data, "wait 2.1", "type Account " + mobile, "type verificationCode_Input " + LoginServer.CodeFor(mobile), "click login_btn", "wait 0.5");
-        return data;
+        return Run(data, new[] { "wait 2.1", "type Account " + mobile, "type verificationCode_Input " + LoginServer.CodeFor(mobile), "click login_btn", "wait 0.5" }.Concat(after).ToArray());
     }
 
     public static string Run(string data, params string[] commands)

@@ -46,11 +46,7 @@ public class LoginTests
     [Fact]
     public void SignIn_WithTheSentCode_OpensTheSlamScreen()
     {
-        string data = App.NewData();
-        App.Run(data, "wait 2.1", "type Account 13800138002", "click verificationCode_btn", "wait 0.5");
-        string code = LoginServer.CodeFor("13800138002");
-
-        string screen = App.Screens(App.Run(data, "wait 2.1", "type Account 13800138002", "type verificationCode_Input " + code, "click login_btn", "wait 0.5", "show"))[0];
+        string screen = App.Screens(App.SignIn(App.NewData(), "13800138002", "show"))[0];
 
         Assert.Contains("Shot_btn", screen);
         Assert.DoesNotContain("login_btn", screen);

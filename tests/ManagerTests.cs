@@ -38,11 +38,6 @@ public class ManagerTests
         return logs;
     }
 
-    private static int VideoTargets()
-    {
-        return EngineLoop.Objects.Count(o => o.GetComponent<VideoTarget>() != null);
-    }
-
     private static WWWParams Params(params string[] pairs)
     {
         WWWParams p = new WWWParams();
@@ -134,12 +129,12 @@ public class ManagerTests
     public void TargetManagerClean_LetsARInitMakeTheVideoTargetsAgain()
     {
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
-        int before = VideoTargets();
+        int before = SceneFixture.VideoTargets();
 
         app.GetTargetManager().Clean();
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
 
-        Assert.Equal(before + 44, VideoTargets());
+        Assert.Equal(before + 44, SceneFixture.VideoTargets());
     }
 
     [Fact]

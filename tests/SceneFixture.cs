@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +12,11 @@ public class SceneFixture
         Application.persistentDataPath = App.NewData();
         SceneBuilder.Build();
         EngineLoop.Step(1f / 60f);
+    }
+
+    public static int VideoTargets()
+    {
+        return EngineLoop.Objects.Count(o => o.GetComponent<EasyAR.VideoTarget>() != null);
     }
 }
 

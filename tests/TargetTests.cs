@@ -1,7 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using EasyAR;
-using UnityEngine;
 using Xunit;
 
 [Collection("scene")]
@@ -61,10 +59,10 @@ public class TargetTests
     public void TheVideoTargets_AreMadeOnce_HoweverOftenARInitIsRaised()
     {
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
-        int made = EngineLoop.Objects.Count(o => o.GetComponent<VideoTarget>() != null);
+        int made = SceneFixture.VideoTargets();
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
 
         Assert.True(made >= 44);
-        Assert.Equal(made, EngineLoop.Objects.Count(o => o.GetComponent<VideoTarget>() != null));
+        Assert.Equal(made, SceneFixture.VideoTargets());
     }
 }
