@@ -28,6 +28,7 @@ public static class Program
             Application.persistentDataPath = args[data + 1];
         }
         Application.quitting += () => quit = true;
+        Application.sceneBuilder = index => SceneBuilder.Build();
         SceneBuilder.Build();
 
         BlockingCollection<string> commands = new BlockingCollection<string>();

@@ -3,7 +3,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Holds the base URL in a builder; GET parameters are appended to that builder in place.
+/// Holds the base URL in a builder; each GET builds its URL on a copy of it, with its parameters appended.
 /// </summary>
 public abstract class BaseRequest
 {

@@ -101,7 +101,7 @@ public class SceneScriptTests
         Assert.Contains("tipClose", screens[0]);
         Assert.DoesNotContain("tipClose", screens[1]);
         Assert.Contains("LoadLevel 0", output);
-        Assert.DoesNotContain("Canvas", screens[2]);
+        Assert.Contains("StartUI(Clone)", screens[2]);
     }
 
     [Fact]

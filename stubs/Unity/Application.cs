@@ -75,7 +75,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// There are no scenes to load here: the scene's objects go, but those kept on load.
+        /// Set by the host: builds the scene at a build index.
+        /// </summary>
+        public static Action<int> sceneBuilder;
+
+        /// <summary>
+        /// The scene's objects go, but those kept on load; then the host builds scene index again.
         /// </summary>
         public static void LoadLevel(int index)
         {
@@ -84,6 +89,7 @@ namespace UnityEngine
             {
                 Object.Destroy(go);
             }
+            sceneBuilder?.Invoke(index);
         }
     }
 
