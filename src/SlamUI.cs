@@ -203,8 +203,8 @@ public class SlamUI : BaseUI
             shareType = ShareType.Photo;
         }
 
-        // Only a full 8 s fill counts as a finished video. An earlier release, or a photo, ends in
-        // ClearCache.
+        // Only a full 8 s fill counts as a finished video. An earlier release, or a photo, pauses
+        // the recorder and ends in ClearCache, which drops the unfinished recording.
         if (circle.fillAmount >= 1)
         {
             Debuger.Log("录屏完成");
@@ -215,9 +215,12 @@ public class SlamUI : BaseUI
 
             videoPlayer.renderMode = VideoRenderMode.CameraNearPlane;
             videoPlayer.targetCameraAlpha = 0.5f;
-            // Takes the newest recording as the last list entry, so at least one recorded video
-            // must exist.
-            videoPlayer.url = ShareREC.GetLocalVideoPath(ShareREC.ListLocalVideos()[ShareREC.ListLocalVideos().Length - 1]);
+            // Takes the newest recording as the last list entry; with none, the previous url stays.
+            long[] items = ShareREC.ListLocalVideos();
+            if (items.Length > 0)
+            {
+                videoPlayer.url = ShareREC.GetLocalVideoPath(items[items.Length - 1]);
+            }
             debugTxt.text = videoPlayer.url;
             videoPlayer.frame = 100;
             videoPlayer.isLooping = true;
@@ -226,6 +229,7 @@ public class SlamUI : BaseUI
         }
         else
         {
+            ShareREC.PauseRecorder();
             ShareREC.ClearCache();
         }
 
@@ -374,7 +378,7 @@ public class SlamUI : BaseUI
                 break;
             case ShareType.Video:
                 long[] items = ShareREC.ListLocalVideos();
-                DDOLSingleton<ARLoop>.Instance.ShareVideo("http://media.example/video/4-3_0.mp4", PlatformType.WeChat);
+                DDOLSingleton<ARLoop>.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChat);
                 break;
             case ShareType.Photo:
                 DDOLSingleton<ARLoop>.Instance.ShareImage(fileName, PlatformType.WeChat);
@@ -399,7 +403,7 @@ public class SlamUI : BaseUI
             case ShareType.Video:
                 long[] items = ShareREC.ListLocalVideos();
 
-                DDOLSingleton<ARLoop>.Instance.ShareVideo("http://media.example/video/4-3_0.mp4", PlatformType.WeChatMoments);
+                DDOLSingleton<ARLoop>.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChatMoments);
                 break;
             case ShareType.Photo:
                 DDOLSingleton<ARLoop>.Instance.ShareImage(fileName, PlatformType.WeChatMoments);

@@ -48,10 +48,11 @@ public class SlamTests
     }
 
     [Fact]
-    public void SharePanel_SlidesUpAndBack_AndSharesThePhotoOrTheVideoLink()
+    public void SharePanel_SlidesUpAndBack_AndSharesThePhotoOrTheRecording()
     {
-        string output = Run(App.SignedInData(), Photo, "click share_btn", "wait 0.6", "inspect shareRoot", "show", "click weixin_share", "click hide_btn",
-            "wait 0.6", "inspect shareRoot", "show", "click back_btn", Recording, "click CircleOfFriends_share");
+        string data = App.SignedInData();
+        string output = Run(data, Photo, "click share_btn", "wait 0.6", "inspect shareRoot", "show", "click weixin_share", "click hide_btn",
+            "wait 0.6", "inspect shareRoot", "show", "click back_btn", Recording, "click weixin_share", "click CircleOfFriends_share");
         string[] screens = App.Screens(output);
 
         Assert.Equal(new[] { "-490", "-790" }, Regex.Matches(output, @"shareRoot active=True position=\(0, (\S+), 0\)").Select(m => m.Groups[1].Value));
@@ -60,11 +61,12 @@ public class SlamTests
         Assert.Contains("share_btn", screens[1]);
         Assert.Contains("back_btn", screens[1]);
         JsonElement[] shares = Regex.Matches(output, "share successfully - share result :\n(.*)").Select(m => JsonDocument.Parse(m.Groups[1].Value).RootElement).ToArray();
-        Assert.Equal(2, shares.Length);
+        string video = Assert.Single(Directory.GetFiles(Path.Combine(data, "ShareREC")));
+        Assert.Equal(3, shares.Length);
         Assert.Equal("WeChat", shares[0].GetProperty("platform").GetString());
         Assert.Matches(@"\d{14}\.png$", shares[0].GetProperty("imagePath").GetString());
-        Assert.Equal("WeChatMoments", shares[1].GetProperty("platform").GetString());
-        Assert.Equal("http://media.example/video/4-3_0.mp4", shares[1].GetProperty("url").GetString());
+        Assert.Equal(new[] { "WeChat", "WeChatMoments" }, shares.Skip(1).Select(s => s.GetProperty("platform").GetString()));
+        Assert.Equal(new[] { video, video }, shares.Skip(1).Select(s => s.GetProperty("url").GetString()));
     }
 
     [Fact]
@@ -82,7 +84,7 @@ public class SlamTests
     }
 
     [Fact]
-    public void AnEarlyRelease_RecordsNothing()
+    public void AnEarlyRelease_RecordsNothing_AndLeavesTheRecorderFree()
     {
         string data = App.SignedInData();
         string output = Run(data, "press Shot_btn", "wait 3", "release Shot_btn", "wait 6", "show", "inspect VideoPlayer");
@@ -91,6 +93,7 @@ public class SlamTests
         Assert.DoesNotContain("录屏完成", output);
         Assert.Contains("Shot_btn", App.Screens(output)[0]);
         Assert.Matches("VideoPlayer:.* isPlaying=False", output);
+        Assert.DoesNotContain("already under way", Run(data, "press Shot_btn", "wait 3", "release Shot_btn", Recording));
     }
 
     [Fact]

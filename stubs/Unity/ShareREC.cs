@@ -11,6 +11,7 @@ namespace cn.sharerec
     {
         public static Action OnRecorderStoppedHandler;
         private static bool recording;
+        private static bool paused;
 
         private static string Folder
         {
@@ -22,9 +23,18 @@ namespace cn.sharerec
             return true;
         }
 
+        /// <summary>
+        /// Refuses while a recording is under way, paused or not.
+        /// </summary>
         public static void StartRecorder()
         {
+            if (recording)
+            {
+                Debug.LogError("ShareREC: a recording is already under way");
+                return;
+            }
             recording = true;
+            paused = false;
         }
 
         public static void StopRecorder()
@@ -43,14 +53,16 @@ namespace cn.sharerec
         /// </summary>
         public static void PauseRecorder()
         {
+            paused = recording;
         }
 
         /// <summary>
-        /// Drops the unfinished recording.
+        /// Drops the paused, unfinished recording; a running one goes on.
         /// </summary>
         public static void ClearCache()
         {
-            recording = false;
+            recording &= !paused;
+            paused = false;
         }
 
         /// <summary>
