@@ -14,6 +14,7 @@ public class VideoPlayerTest : MonoBehaviour
 		target = transform.parent.GetComponent<ImageTargetBehaviour>();
 		Set();
 		target.TargetFound += OnFound;
+		target.TargetLost += OnLost;
 	}
 
 	void Set()

@@ -122,11 +122,12 @@ public class SceneScriptTests
     }
 
     [Fact]
-    public void VideoPlayerTest_PlaysWhenItsTargetIsFound()
+    public void VideoPlayerTest_PlaysWhenItsTargetIsFound_AndPausesWhenItIsLost()
     {
-        string output = App.Run(App.SignedInData(), "wait 2.1", "inspect TestVideo", "see test");
+        string output = App.Run(App.SignedInData(), "wait 2.1", "inspect TestVideo", "see test", "lose test", "see test");
 
         Assert.Matches(@"MyVideoPlayer: .*Path=""http://192\.168\.1\.6/upload/test\.mp4"".*opened=True playing=False", output);
         Assert.Matches("found\n视频播放", output);
+        Assert.Equal(new[] { "播放", "暂停", "播放" }, Regex.Matches(output, "视频(播放|暂停)").Select(m => m.Groups[1].Value));
     }
 }
