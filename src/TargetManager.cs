@@ -117,8 +117,12 @@ public class TargetManager
     /// </summary>
     public void Clean()
     {
-        // Only the dictionary is emptied; the created GameObjects are not destroyed here. Emptying
-        // it lets CreateAllVideoTarget run again.
+        // The created GameObjects are destroyed and the dictionary emptied, which lets
+        // CreateAllVideoTarget run again.
+        foreach (var target in targets.Values)
+        {
+            UnityEngine.Object.Destroy(target.gameObject);
+        }
         targets.Clear();
     }
 }

@@ -126,15 +126,17 @@ public class ManagerTests
     }
 
     [Fact]
-    public void TargetManagerClean_LetsARInitMakeTheVideoTargetsAgain()
+    public void TargetManagerClean_DestroysTheVideoTargets_AndLetsARInitMakeThemAgain()
     {
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
         int before = SceneFixture.VideoTargets();
 
         app.GetTargetManager().Clean();
+        int cleaned = SceneFixture.VideoTargets();
         EventDispatcher.TriggerEvent(E_eventType.ARInit);
 
-        Assert.Equal(before + 44, SceneFixture.VideoTargets());
+        Assert.Equal(before - 44, cleaned);
+        Assert.Equal(before, SceneFixture.VideoTargets());
     }
 
     [Fact]
