@@ -43,7 +43,7 @@ public abstract class BaseRequest
                 onProgress(www.progress);
             }
             yield return www;
-            // onSuccess fires only when there is no error; failures are silent to the caller.
+            // onSuccess fires only when there is no error; a failure is logged.
             if (www.error == null && www.isDone)
             {
                 if (onSuccess != null)
@@ -51,9 +51,16 @@ public abstract class BaseRequest
                     onSuccess(www);
                 }
             }
+            else
+            {
+                Debuger.LogError(url + " " + www.error);
+            }
         }
         // Disposes the caller's params after the request; they cannot be reused.
-        _params.Dispose();
+        if (_params != null)
+        {
+            _params.Dispose();
+        }
     }
 
     public virtual IEnumerator RequestByPost(WWWForm form, OnProgress onProgress = null, OnSuccess onSuccess = null)
@@ -73,6 +80,10 @@ public abstract class BaseRequest
                     onSuccess(www);
                 }
             }
+            else
+            {
+                Debuger.LogError(url + " " + www.error);
+            }
         }
         // Dispose is called after every post, whether it succeeded or not.
         Dispose();
@@ -84,11 +95,11 @@ public abstract class BaseRequest
     /// <returns></returns>
     private string MergeUrl(WWWParams _params)
     {
-        if (_params == null)
+        if (_params == null || _params.GetParams() == null)
         {
             Debuger.Log("接口没有参数");
-            // Returning null makes RequestByGet construct a WWW with a null URL.
-            return null;
+            // With no parameters the base URL is requested as it is.
+            return urlBuilder.ToString();
         }
         if (urlBuilder == null)
         {

@@ -41,8 +41,11 @@ public class WWWParams
 
     public void Dispose()
     {
-        // Throws when nothing was ever added, because _params is still null then.
-        _params.Clear();
+        // _params is still null when nothing was ever added.
+        if (_params != null)
+        {
+            _params.Clear();
+        }
         _params = null;
     }
 }

@@ -114,6 +114,31 @@ public class ManagerTests
     }
 
     [Fact]
+    public void AGetWithNoParams_AsksTheBaseUrl()
+    {
+        VerificationCodeRequest request = app.GetRequestManager().GetRequest<VerificationCodeRequest>(RequestType.VerificationCodeRequest);
+
+        Assert.Contains("no mobile", Send(done => request.RequestByGet(null, null, done)));
+        Assert.Contains("no mobile", Send(done => request.RequestByGet(new WWWParams(), null, done)));
+    }
+
+    [Fact]
+    public void ARequestThatFails_LogsItsError()
+    {
+        List<string> logs = Logs(() =>
+        {
+            app.StartCoroutine(new VerificationCodeRequest("http://127.0.0.1:1/user/code?").RequestByPost(new WWWForm()));
+            for (Stopwatch waited = Stopwatch.StartNew(); WWW.Pending > 0 && waited.Elapsed.TotalSeconds < 10; Thread.Sleep(5))
+            {
+                EngineLoop.Step(1f / 60f);
+            }
+            EngineLoop.Step(1f / 60f);
+        });
+
+        Assert.Contains(logs, l => l.StartsWith("http://127.0.0.1:1/user/code? "));
+    }
+
+    [Fact]
     public void WWWParams_RefusesAnEmptyKeyOrValue_AndARepeatedKey()
     {
         WWWParams p = new WWWParams();
@@ -123,6 +148,7 @@ public class ManagerTests
         Assert.True(p.Add("mobile", "1"));
         Assert.False(p.Add("mobile", "2"));
         Assert.Equal("1", Assert.Single(p.GetParams()).Value);
+        new WWWParams().Dispose();
     }
 
     [Fact]
