@@ -25,9 +25,8 @@ public class TargetFactory
     {
         if (go == null)
         {
-            // The first call leaves the template itself in the scene as an extra ImageTarget
-            // object.
-            go = Object.Instantiate(Resources.Load("ImageTarget")) as GameObject;
+            // The loaded prefab is the template; it is not put in the scene itself.
+            go = Resources.Load("ImageTarget") as GameObject;
         }
         GameObject g = Object.Instantiate(go);
         // The component is added before Set so that Set can configure the image and tracker

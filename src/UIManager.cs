@@ -65,6 +65,12 @@ public class UIFSM
             }
         }
 
+        if (newUI == null)
+        {
+            Debuger.LogError("不存在的UI状态: " + uiType.ToString());
+            return;
+        }
+
         // The old UI always closes before the new one opens.
         currentUI.CloseUI();
         newUI.OpenUI();

@@ -75,6 +75,7 @@ public class demo1 : MonoBehaviour
         StartCoroutine(ScreenshotManager.Save("screenshots","火瞳",false));
         // Every capture writes to the same file name, replacing the previous screenshot.
         System.IO.File.WriteAllBytes(Application.persistentDataPath + "/screenshots.png", imagebyte);
+        Destroy(tex);
         yield return new WaitForSeconds(1.0f);
     }
 

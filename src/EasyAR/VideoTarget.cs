@@ -102,10 +102,10 @@ namespace EasyAR
         /// </summary>
         private void OnReadyEvent(object sender, EventArgs e)
         {
-            // Playback starts as soon as the video is ready, even if the target has been lost
-            // since Open was called.
+            // Playback starts as soon as the video is ready, unless the target has been lost since
+            // Open was called; the next found plays it then.
             isOpen = true;
-            if (videoPlayer.Play())
+            if (gameObject.activeSelf && videoPlayer.Play())
             {
                 Debuger.Log("视频播放");
             }
