@@ -148,7 +148,7 @@ public class LoginUI : BaseUI
         isCountdown = true;
 
         // LoginUI is created with new, so the coroutine runs on the ARLoop instance.
-        DDOLSingleton<ARLoop>.Instance.StartCoroutine(StarCountdown());
+        ARLoop.Instance.StartCoroutine(StarCountdown());
 
         WWWForm form = new WWWForm();
         form.AddField("mobile", Account.text);

@@ -378,10 +378,10 @@ public class SlamUI : BaseUI
                 break;
             case ShareType.Video:
                 long[] items = ShareREC.ListLocalVideos();
-                DDOLSingleton<ARLoop>.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChat);
+                ARLoop.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChat);
                 break;
             case ShareType.Photo:
-                DDOLSingleton<ARLoop>.Instance.ShareImage(fileName, PlatformType.WeChat);
+                ARLoop.Instance.ShareImage(fileName, PlatformType.WeChat);
                 break;
             default:
                 break;
@@ -403,10 +403,10 @@ public class SlamUI : BaseUI
             case ShareType.Video:
                 long[] items = ShareREC.ListLocalVideos();
 
-                DDOLSingleton<ARLoop>.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChatMoments);
+                ARLoop.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChatMoments);
                 break;
             case ShareType.Photo:
-                DDOLSingleton<ARLoop>.Instance.ShareImage(fileName, PlatformType.WeChatMoments);
+                ARLoop.Instance.ShareImage(fileName, PlatformType.WeChatMoments);
                 break;
             default:
                 break;
@@ -445,6 +445,6 @@ public class SlamUI : BaseUI
         Debug.Log(www.text);
 
         // The response body is passed as the video link.
-        DDOLSingleton<ARLoop>.Instance.ShareVideo(www.text, PlatformType.WeChat);
+        ARLoop.Instance.ShareVideo(www.text, PlatformType.WeChat);
     }
 }

@@ -80,7 +80,7 @@ public class TargetManager
                 target = targetFactory.CreateTarget<VideoTarget>(tracker, string.Format("maker&video/marker/{0}", Name), StorageType.Assets, Name, string.Format("http://videos.example/video/{0}", config));
                 break;
             case TargetType.ModleChild:
-                target = targetFactory.CreateTarget<ModleTarget>(tracker, Application.persistentDataPath + "/marker/" + DDOLSingleton<Controller>.Instance.GetUserName() + "/" + Name, StorageType.Absolute, Name, config);
+                target = targetFactory.CreateTarget<ModleTarget>(tracker, Application.persistentDataPath + "/marker/" + Controller.Instance.GetUserName() + "/" + Name, StorageType.Absolute, Name, config);
                 break;
             default:
                 break;
