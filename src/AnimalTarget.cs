@@ -31,7 +31,7 @@ public class AnimalTarget : BaseTarget
         transform.localScale = Vector3.zero;
 
         // The config is ignored here; the animal object is the one assigned in the inspector.
-        GameObject animal = CreaterChild(childConfig);
+        CreaterChild(childConfig);
     }
 
     protected override GameObject CreaterChild(string config)

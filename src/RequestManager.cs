@@ -33,8 +33,7 @@ public class RequestManager : BaseManager
 
         // Because `as` yields null on a type mismatch, callers get null both for a missing type
         // and for a wrong T.
-        T request = request_manager[requestType] as T;
-        return request;
+        return request_manager[requestType] as T;
     }
 
 

@@ -156,9 +156,6 @@ public class SlamUI : BaseUI
         {
             ShareREC.StopRecorder();
 
-            long[] items = ShareREC.ListLocalVideos();
-
-
             // Cleared so StopRecorder is called once per full fill.
             isVideotape = false;
         }
@@ -377,7 +374,6 @@ public class SlamUI : BaseUI
             case ShareType.None:
                 break;
             case ShareType.Video:
-                long[] items = ShareREC.ListLocalVideos();
                 ARLoop.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChat);
                 break;
             case ShareType.Photo:
@@ -401,8 +397,6 @@ public class SlamUI : BaseUI
             case ShareType.None:
                 break;
             case ShareType.Video:
-                long[] items = ShareREC.ListLocalVideos();
-
                 ARLoop.Instance.ShareVideo(videoPlayer.url, PlatformType.WeChatMoments);
                 break;
             case ShareType.Photo:
