@@ -13,7 +13,7 @@ public class starSlider : MonoBehaviour
             // Folds the upper half back, so 0.75 gives 1.5 then 0.5, peaking at 0.5.
             value = (1 - value) * 2 + value;
         }
-        ParticleSystemRenderer rand = GetComponent<ParticleSystemRenderer>();
-        rand.maxParticleSize = maxSize / value - 0.001f;
+        ParticleSystemRenderer particleRenderer = GetComponent<ParticleSystemRenderer>();
+        particleRenderer.maxParticleSize = maxSize / value - 0.001f;
     }
 }
